@@ -273,7 +273,7 @@ namespace CYNERO.Math.BigFraction
 					acnt[0]--;
 				}
 
-				big.B = (BigInteger)(big.ExponentA - acnt[0]);
+				acnt[1] = big.ExponentA - acnt[0]; // exponent for BigReal part
 
 				// Shrink work precision to ExponentA, if the precision is bigger.
 				if (big.WorkingPrecision < big.ExponentA && (format & RepeatingFormat.KEEP_WORK_PREC) == RepeatingFormat.REPEAT_NONE)
@@ -344,8 +344,10 @@ namespace CYNERO.Math.BigFraction
 						{
 							denom = BigReal.Pow10(big.WorkingPrecision - big.B - rep.LeadingDecimalLength);
 							big.A = (rep.Numerics * BigReal.Pow10(rep.LeadingDecimalLength) + rep.LeadingDecimal) * denom +
-								BigReal.DivRound((big.A + BigInteger.One) * denom * rep.Repeating, big.A, big.RoundingMode);
+								BigReal.DivRound(denom * rep.Repeating, big.A, big.RoundingMode);
 						}
+						// exponent for BigReal part: the digits of A less those after the point
+						acnt[1] = big.ExponentA - (big.WorkingPrecision < (int)big.B ? 0 : big.WorkingPrecision < (int)(big.B + rep.LeadingDecimalLength) ? rep.LeadingDecimalLength : big.WorkingPrecision - (int)big.B);
 					}
 				}
 				else
@@ -431,7 +433,7 @@ namespace CYNERO.Math.BigFraction
 				return Parse(numerics, leadingDecimal, repeatingDecimal, styles, provider);
 
 			return (RepeatingDecimal)
-				((BigReal)Parse(numerics, leadingDecimal, repeatingDecimal, styles, provider) * (BigReal)BigReal.Pow10(int.Parse(exponent)));
+				((BigReal)Parse(numerics, leadingDecimal, repeatingDecimal, styles, provider) * ((BigReal)10 ^ int.Parse(exponent)));
 		}
 
 		public static RepeatingDecimal Parse(string numerics,
