@@ -3,6 +3,7 @@ using Xamarin.Forms.Platform.Android;
 using Android.Gms.Ads;
 using Android.Content;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CYNERO.Programming.Ads.Banner), typeof(CYNERO.Programming.Ads.Droid.BannerRenderer))]
 namespace CYNERO.Programming.Ads.Droid
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using Android.Gms.Ads;
 using Android.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CYNERO.Programming.Ads.Droid.Interstitial))]
 namespace CYNERO.Programming.Ads.Droid
 {
     class Interstitial : IInterstitial

@@ -20,6 +20,15 @@ namespace FormsHost
             if (initialized)
                 return;
             initialized = true;
+            // An Android app has all its assemblies at hand, so Forms finds their registrations.
+            foreach (var file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
+                try
+                {
+                    Assembly.LoadFrom(file);
+                }
+                catch (Exception)
+                {
+                }
             Device.PlatformServices = new PlatformServices();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
