@@ -118,7 +118,7 @@ namespace CalmeRo.Tests
             timer.Start();
             Assert.True(three.Wait(5000));
             timer.Stop();
-            Thread.Sleep(100);
+            Thread.Sleep(300);
             int count;
             lock (ticks) count = ticks.Count;
             Thread.Sleep(100);
