@@ -236,21 +236,24 @@ namespace CYNERO.Math.BigFraction
 				numerator = -numerator;
 				denominator = -denominator;
 			}
-			// Scales by 10^shift so that the quotient has exactly the wanted digits before rounding.
+			// Scales by 10^shift so that the quotient has exactly the wanted digits.
 			int shift = precision - Exponent(numerator) + Exponent(denominator);
-			if (Exponent(Scale(numerator, shift) / denominator) >= precision)
-				shift--;
-			BigInteger digits = shift >= 0 ? DivRound(numerator * Pow10(shift), denominator, RoundMode.HalfEven)
-				: DivRound(numerator, denominator * Pow10(-shift), RoundMode.HalfEven);
+			BigInteger digits = Quotient(numerator, denominator, shift);
+			if (Exponent(digits) >= precision)
+				digits = Quotient(numerator, denominator, --shift);
 			var real = new BigReal(digits) { Type = BigType.Decimal, WorkingPrecision = precision };
 			real.B = real.ExponentA - shift;
 			real.Reduce();
 			return real;
 		}
 
-		static BigInteger Scale(BigInteger value, int shift)
+		/// <summary>
+		/// numerator x 10^shift / denominator, rounded half to even.
+		/// </summary>
+		static BigInteger Quotient(BigInteger numerator, BigInteger denominator, int shift)
 		{
-			return shift >= 0 ? value * Pow10(shift) : value / Pow10(-shift);
+			return shift >= 0 ? DivRound(numerator * Pow10(shift), denominator, RoundMode.HalfEven)
+				: DivRound(numerator, denominator * Pow10(-shift), RoundMode.HalfEven);
 		}
 		#endregion
 

@@ -81,56 +81,55 @@ namespace FormsHost
             text.AppendLine("[" + actions.Count + "] " + line);
         }
 
-        void Write(Element element, StringBuilder text)
+        /// <summary>
+        /// The visible elements from this one down, in the order shown.
+        /// </summary>
+        static IEnumerable<Element> Visible(Element element)
         {
             if (element is VisualElement visual && !visual.IsVisible)
-                return;
-            switch (element)
-            {
-                case Label label when label.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
-                    Number(text, "<" + label.Text + ">", _ => label.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label));
-                    break;
-                case Label label:
-                    if (!string.IsNullOrEmpty(label.Text))
-                        text.AppendLine(label.Text);
-                    break;
-                case Entry entry:
-                    Number(text, entry.Placeholder + ": " + entry.Text, argument => entry.Text = argument);
-                    break;
-                case Picker picker:
-                    Number(text, picker.Title + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "") +
-                        " (pick 0-" + (picker.Items.Count - 1) + ")", argument => picker.SelectedIndex = int.Parse(argument));
-                    break;
-                case Button button:
-                    Number(text, "(" + button.Text + ")", _ => ((IButtonController)button).SendClicked());
-                    break;
-                case ActivityIndicator indicator:
-                    if (indicator.IsRunning)
-                        text.AppendLine("(busy)");
-                    break;
-                case ListView list:
-                    foreach (var item in list.ItemsSource ?? new object[0])
-                    {
-                        var cell = (ViewCell)list.ItemTemplate.CreateContent();
-                        cell.BindingContext = item;
-                        Number(text, string.Join(" ", Labels(cell.View)), _ => list.SelectedItem = item);
-                    }
-                    break;
-                case ContentPage page:
-                    Write(page.Content, text);
-                    break;
-                case ScrollView scroll:
-                    Write(scroll.Content, text);
-                    break;
-                case Layout<View> layout:
-                    foreach (var child in layout.Children)
-                        Write(child, text);
-                    break;
-            }
+                return Enumerable.Empty<Element>();
+            IEnumerable<Element> children = element is ContentPage page ? new[] { page.Content }
+                : element is ScrollView scroll ? new[] { scroll.Content }
+                : element is Layout<View> layout ? layout.Children : Enumerable.Empty<Element>();
+            return new[] { element }.Concat(children.SelectMany(Visible));
         }
 
-        static IEnumerable<string> Labels(View view) =>
-            view is Label label ? new[] { label.Text } : view is Layout<View> layout ? layout.Children.SelectMany(Labels) : Enumerable.Empty<string>();
+        void Write(Page page, StringBuilder text)
+        {
+            foreach (var element in Visible(page))
+                switch (element)
+                {
+                    case Label label when label.GestureRecognizers.OfType<TapGestureRecognizer>().Any():
+                        Number(text, "<" + label.Text + ">", _ => label.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(label));
+                        break;
+                    case Label label:
+                        if (!string.IsNullOrEmpty(label.Text))
+                            text.AppendLine(label.Text);
+                        break;
+                    case Entry entry:
+                        Number(text, entry.Placeholder + ": " + entry.Text, argument => entry.Text = argument);
+                        break;
+                    case Picker picker:
+                        Number(text, picker.Title + ": " + (picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : "") +
+                            " (pick 0-" + (picker.Items.Count - 1) + ")", argument => picker.SelectedIndex = int.Parse(argument));
+                        break;
+                    case Button button:
+                        Number(text, "(" + button.Text + ")", _ => ((IButtonController)button).SendClicked());
+                        break;
+                    case ActivityIndicator indicator:
+                        if (indicator.IsRunning)
+                            text.AppendLine("(busy)");
+                        break;
+                    case ListView list:
+                        foreach (var item in list.ItemsSource ?? new object[0])
+                        {
+                            var cell = (ViewCell)list.ItemTemplate.CreateContent();
+                            cell.BindingContext = item;
+                            Number(text, string.Join(" ", Visible(cell.View).OfType<Label>().Select(label => label.Text)), _ => list.SelectedItem = item);
+                        }
+                        break;
+                }
+        }
 
         /// <summary>
         /// Runs one command, then waits, five seconds at most, while a busy indicator runs.
@@ -155,14 +154,8 @@ namespace FormsHost
                 default:
                     throw new ArgumentException("Commands: type N TEXT, pick N INDEX, tap N, back, quit");
             }
-            for (int wait = 0; wait < 100 && Busy(Path().Last()); wait++)
+            for (int wait = 0; wait < 100 && Visible(Path().Last()).OfType<ActivityIndicator>().Any(indicator => indicator.IsRunning); wait++)
                 Thread.Sleep(50);
         }
-
-        static bool Busy(Element element) =>
-            element is ActivityIndicator indicator ? indicator.IsRunning
-                : element is ContentPage page ? Busy(page.Content)
-                : element is ScrollView scroll ? Busy(scroll.Content)
-                : element is Layout<View> layout && layout.Children.Any(Busy);
     }
 }
