@@ -65,7 +65,7 @@ namespace CYNERO.Math.BigFraction
 		/// <summary>
 		/// The count of A's digits; 0 has none.
 		/// </summary>
-		public int ExponentA => A.IsZero ? 0 : BigInteger.Abs(A).ToString(CultureInfo.InvariantCulture).Length;
+		public int ExponentA => A.IsZero ? 0 : Exponent(A) + 1;
 
 		public int Sign => A.Sign;
 
@@ -278,9 +278,6 @@ namespace CYNERO.Math.BigFraction
 				case '*': numerator = a * c; denominator = b * d; break;
 				default: numerator = a * d; denominator = b * c; break;
 			}
-			if (denominator.IsZero)
-				return new BigReal { Type = BigType.Const, A = numerator.IsZero ? BigRealConst.NAN : a.Sign };
-
 			BigReal result = FromRational(numerator, denominator, left.Type == BigType.Decimal || right.Type == BigType.Decimal,
 				System.Math.Max(left.WorkingPrecision, right.WorkingPrecision));
 			result.RoundingMode = left.RoundingMode;
