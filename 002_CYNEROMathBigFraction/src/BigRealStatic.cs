@@ -18,7 +18,7 @@ namespace CYNERO.Math.BigFraction
 			OneFifth = new BigReal(1, 5), TwoFifth = new BigReal(2, 5), ThreeFifth = new BigReal(3, 5),
 			FourFifth = new BigReal(4, 5), OneSixth = new BigReal(1, 6), FiveSixth = new BigReal(5, 6), OneSeventh = new BigReal(1, 7),
 			OneEighth = new BigReal(1, 8), ThreeEighth = new BigReal(3, 8), FiveEighth = new BigReal(5, 8), SevenEighth = new BigReal(7, 8),
-			OneTenth = new BigReal(1, 10), NineTenth = new BigReal(9, 10),
+			OneNinth = new BigReal(1, 9), OneTenth = new BigReal(1, 10), NineTenth = new BigReal(9, 10),
 			MinusOne = new BigReal(-1),
 			One = new BigReal(1),
 			Two = new BigReal(2),
@@ -30,7 +30,7 @@ namespace CYNERO.Math.BigFraction
 		public static readonly Dictionary<char, BigReal> Fraction = new Dictionary<char, BigReal>() {
 			{ '-', MinusOne }, { '½', OneHalf }, { '⅓', OneThird }, { '⅔', TwoThird }, { '¼', OneForth }, { '¾', ThreeForth }, { '⅕', OneFifth }, { '⅖', TwoFifth },
 			{ '⅗', ThreeFifth }, { '⅘', FourFifth }, { '⅙', OneSixth }, { '⅚', FiveSixth }, { '⅐', OneSeventh }, { '⅛', OneEighth }, { '⅜', ThreeEighth },
-			{ '⅝', FiveEighth }, { '⅞', SevenEighth }, { '⅒', OneTenth }, { '⅑', NineTenth }
+			{ '⅝', FiveEighth }, { '⅞', SevenEighth }, { '⅒', OneTenth }, { '⅑', OneNinth }
 		};
 		/// <summary>
 		/// Constants are produced from an existing instance rather than stored, so the returned

@@ -93,12 +93,14 @@ namespace CYNERO.Programming
 		{
 			set
 			{
-				// Replaces the whole list rather than appending to it.
+				// Replaces the whole list rather than appending to it. The index is read first,
+				// since the picker's clear writes -1 back through the two-way binding.
+				int index = SelectedIndex;
 				picker.Items.Clear ();
 				foreach (string ii in value) picker.Items.Add (ii);
 				// Keeps the index while it still fits the new list and otherwise resets it to 0.
 				// With 3 items, 1 stays 1, 5 becomes 0, and -1 stays -1.
-				SelectedIndex = picker.Items.Count > SelectedIndex ? SelectedIndex : default (int);
+				SelectedIndex = picker.SelectedIndex = picker.Items.Count > index ? index : default (int);
 			}
 			// Returns a new array, so editing it leaves the picker unchanged.
 			get { return picker.Items.ToArray (); }

@@ -7,7 +7,7 @@ namespace CYNERO.Programming
 	public class Timer
 	{
 		public long Nanosecond { get; protected set; }
-		public long Millisecond => Nanosecond / 1000;
+		public long Millisecond => Nanosecond / 1000000;
 		public DateTime StartingTime { get; protected set; }
 		public DateTime StartedTime { get; protected set; }
 		public DateTime StopTime { get; protected set; }

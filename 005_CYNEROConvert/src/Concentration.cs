@@ -189,7 +189,7 @@ namespace CYNERO.Convert
 						Tmp = StaticConverter.MtoMl(Tmp, InDensAll, InMwSol);
 				}
 
-			// For mEq/L the factor is the absolute charge, so 0.1 M at charge 2 gives 0.2 mEq/L.
+			// For mEq/L the factor is the absolute charge x 1000, so 0.1 M at charge 2 gives 200 mEq/L.
 			OutConc = Tmp * StaticConverter.GetMultiplyFactor(OutputUnit, InCharge);
 		}
 

@@ -131,9 +131,10 @@ namespace CYNERO.Convert
 		/// </summary>
 		public static BigReal GetMultiplyFactor(Units.Unit unit, BigReal charge = null)
 		{
-			// With no charge given, mEq/L scales like Molar with a factor of 1.
+			// A milliequivalent is a thousandth of an equivalent: the factor is |charge| x 1000,
+			// or 1000 with no charge given.
 			if (unit == Units.Unit.MeqL)
-				return charge != null ? BigReal.Abs(charge) : BigReal.One;
+				return (charge != null ? BigReal.Abs(charge) : BigReal.One) * 1000;
 			else if (unit == Units.Unit.gL)
 				return (BigReal)1000d;
 			else if (unit == Units.Unit.oz_cuin)

@@ -74,7 +74,7 @@ namespace CYNERO.Convert
 			else if (unit == Unit.oz_USfloz)
 				return new string[] { "oz/fl.oz.(US)", "ounce/fluid ounce (US)., ounce of solute per United State fluid ounce of solution" };
 			else if (unit == Unit.lb_cuft)
-				return new string[] { "lb/ft³", "pound/cu.in., pound of solute per cubic foot of solution" };
+				return new string[] { "lb/ft³", "pound/cu.ft., pound of solute per cubic foot of solution" };
 			else if (unit == Unit.lb_UKgal)
 				return new string[] { "lb/gal (UK)", "pound/gallon (UK), pound of solute per imperial gallon of solution" };
 			else if (unit == Unit.lb_USgal)

@@ -25,6 +25,7 @@ namespace CalmeRo.Tests
         [InlineData("3.1[4]e+01", "283/9")]
         [InlineData("-1.[6]e-1", "-1/6")]
         [InlineData("-½", "-1/2")]
+        [InlineData("⅑", "1/9")]
         public void ParsesEveryInputForm(string text, string fraction)
         {
             Assert.Equal(fraction, Read(text).ToString(BigReal.Format.Fraction));

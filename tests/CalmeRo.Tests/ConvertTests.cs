@@ -46,7 +46,8 @@ namespace CalmeRo.Tests
             Assert.Equal("40", Convert("1", Units.Unit.Molar, Units.Unit.gL));
             Assert.Equal("300000", Convert("25", Units.Unit.percent | Units.Unit.WW, Units.Unit.ppm | Units.Unit.WV));
             Assert.Equal("226796185/131096512", Convert("1", Units.Unit.oz_cuin, Units.Unit.WV));
-            Assert.Equal("1/5", Convert("0.1", Units.Unit.Molar, Units.Unit.MeqL, "-2"));
+            Assert.Equal("200", Convert("0.1", Units.Unit.Molar, Units.Unit.MeqL, "-2"));
+            Assert.Equal("1/10", Convert("300", Units.Unit.MeqL, Units.Unit.Molar, "3"));
         }
 
         [Fact]
@@ -73,6 +74,7 @@ namespace CalmeRo.Tests
         public void UnitNames()
         {
             Assert.Equal("M (Molar): Mol/L, mole of solute per liter of solution", new Units(Units.Unit.Molar).LongName);
+            Assert.Equal("lb/ft³: pound/cu.ft., pound of solute per cubic foot of solution", new Units(Units.Unit.lb_cuft).LongName);
             Assert.Equal("ppm of g/cm³", new Units(Units.Unit.ppm | Units.Unit.WV).ABBR);
             Assert.Equal("%W/W", new Units(Units.Unit.percent | Units.Unit.WW).ToString());
         }

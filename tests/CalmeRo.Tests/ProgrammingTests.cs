@@ -84,6 +84,18 @@ namespace CalmeRo.Tests
             cell.Items = new[] { "a", "b", "c" };
             Assert.Equal(new[] { "a", "b", "c" }, cell.Items);
             Assert.Equal(expected, cell.SelectedIndex);
+            Assert.Equal(expected, ((Picker)((StackLayout)cell.View).Children[1]).SelectedIndex);
+        }
+
+        [Fact]
+        public void PickerCellItemsKeepOrResetAShownSelection()
+        {
+            var cell = new CYNEROPickerCell { Items = new[] { "a", "b", "c", "d" }, SelectedIndex = 3 };
+            cell.Items = new[] { "a", "b", "c", "d", "e" };
+            Assert.Equal(3, cell.SelectedIndex);
+            cell.Items = new[] { "p", "q" };
+            Assert.Equal(0, cell.SelectedIndex);
+            Assert.Equal(0, ((Picker)((StackLayout)cell.View).Children[1]).SelectedIndex);
         }
 
         [Fact]
@@ -126,6 +138,7 @@ namespace CalmeRo.Tests
             {
                 Assert.Equal(count, ticks.Count);
                 Assert.Equal(new long[] { 1000000, 2000000, 3000000 }, ticks.GetRange(0, 3));
+                Assert.Equal(ticks.Count, timer.Millisecond);
             }
         }
 
