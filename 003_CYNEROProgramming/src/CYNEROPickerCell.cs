@@ -41,8 +41,8 @@ namespace CYNERO.Programming
 
 		public static readonly BindableProperty StyleProperty = BindableProperty.Create (
 			"Style", typeof (Style), typeof (CYNEROPickerCell), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) => {
-				// Assigning the same style again does nothing.
-				if (oldValue == newValue || Object.Equals (oldValue, newValue)) return;
+				// Assigning the same style again, or none, does nothing.
+				if (oldValue == newValue || Object.Equals (oldValue, newValue) || newValue == null) return;
 				var view = bindable as CYNEROPickerCell;
 				// Each setter is copied onto the cell as a local value. A later style overwrites
 				// only the properties it names, so values from the previous style remain.

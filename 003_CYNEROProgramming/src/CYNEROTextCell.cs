@@ -41,7 +41,7 @@ namespace CYNERO.Programming
 				if (oldValue == newValue || Object.Equals (oldValue, newValue)) return;
 				// Every change of DetailTextColor overwrites DetailVisible, including a value set
 				// directly before it. Set DetailVisible after the colour if both are given.
-				bindable.SetValue (DetailVisibleProperty, newValue == null || newValue.ToString ().Length == 0);
+				bindable.SetValue (DetailVisibleProperty, newValue != null && newValue.ToString ().Length != 0);
 			});
 		
 		public static readonly BindableProperty DetailFontSizeProperty = BindableProperty.Create (
@@ -55,8 +55,8 @@ namespace CYNERO.Programming
 
 		public static readonly BindableProperty StyleProperty = BindableProperty.Create (
 			"Style", typeof (Style), typeof (CYNEROTextCell), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) => {
-				// Assigning the same style again does nothing.
-				if (oldValue == newValue || Object.Equals (oldValue, newValue)) return;
+				// Assigning the same style again, or none, does nothing.
+				if (oldValue == newValue || Object.Equals (oldValue, newValue) || newValue == null) return;
 				var view = bindable as CYNEROTextCell;
 				// Each setter is copied onto the cell as a local value. A later style overwrites
 				// only the properties it names, so values from the previous style remain.

@@ -66,8 +66,8 @@ namespace CYNERO.Programming
         public object Convert (object value, Type targetType, object parameter, CultureInfo culture)
 		{
             var val = 0.0f;
-            // value is not null-checked here, so a null value throws.
-            if (!(float.TryParse(value.ToString(), out val)))
+            // Falls back to the binding parameter when the value is null or unparsable.
+            if (value == null || !(float.TryParse(value.ToString(), out val)))
             {
                 if(parameter == null || !float.TryParse(parameter.ToString(), out val))
                 {

@@ -50,7 +50,7 @@ namespace CYNERO.Convert
 		public BigReal InCharge
 		{
 			get { return _InCharge; }
-			protected set { Set(ref _InCharge, value); }
+			set { Set(ref _InCharge, value); }
 		}
 
 		protected Units.Unit _InputUnit = Units.Unit.Molar;

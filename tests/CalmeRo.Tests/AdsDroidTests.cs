@@ -33,8 +33,10 @@ namespace CalmeRo.Tests
             banner.LoadAd();
             Assert.Single(renderer.Control.Requests);
 
-            var early = Render(new Banner { ReloadToken = 3 });
+            var early = Render(new Banner { ReloadToken = 3, AndroidAdsID = "early", AndroidAdsSize = BannerSize.AdmobLeaderboard });
             Assert.Single(early.Control.Requests);
+            Assert.Equal("early", early.Control.AdUnitId);
+            Assert.Same(AdSize.Leaderboard, early.Control.AdSize);
             early.Element.AndroidAdsID = "other";
             Assert.Single(early.Control.Requests);
         }

@@ -7,19 +7,14 @@ namespace CalmeRo.Tests
 {
     public class ConvertTests
     {
-        class Charged : Concentration
-        {
-            public BigReal Charge { set => InCharge = value; }
-        }
-
         static string Convert(string input, Units.Unit from, Units.Unit to, string charge = null)
         {
             BigReal.TryParse(input, out BigReal value);
             BigReal.TryParse(charge ?? "1", out BigReal chargeValue);
-            var concentration = new Charged
+            var concentration = new Concentration
             {
                 InConc = value, InDensAll = new BigReal(6, 5), InMwSol = 40, InDensSol = 2,
-                InputUnit = from, OutputUnit = to, Charge = chargeValue
+                InputUnit = from, OutputUnit = to, InCharge = chargeValue
             };
             concentration.Converter();
             return concentration.OutConc.ToString(BigReal.Format.Fraction);

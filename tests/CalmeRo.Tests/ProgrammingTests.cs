@@ -72,6 +72,8 @@ namespace CalmeRo.Tests
 
             var range = new RangeObjectValueConverter { DefaultMinValue = 0, DefaultMaxValue = 10 };
             Assert.Equal(5f, range.Convert("x", typeof(float), null, culture));
+            Assert.Equal(5f, range.Convert(null, typeof(float), null, culture));
+            Assert.Equal(2f, range.Convert(null, typeof(float), "2", culture));
             Assert.Throws<NullReferenceException>(() => range.ConvertBack(null, typeof(string), null, culture));
         }
 
@@ -85,6 +87,10 @@ namespace CalmeRo.Tests
             Assert.Equal(new[] { "a", "b", "c" }, cell.Items);
             Assert.Equal(expected, cell.SelectedIndex);
             Assert.Equal(expected, ((Picker)((StackLayout)cell.View).Children[1]).SelectedIndex);
+
+            cell.Style = new Style(typeof(CYNEROPickerCell)) { Setters = { new Setter { Property = CYNEROPickerCell.LabelProperty, Value = "styled" } } };
+            cell.Style = null;
+            Assert.Equal("styled", cell.Label);
         }
 
         [Fact]
@@ -107,16 +113,22 @@ namespace CalmeRo.Tests
             ((Switch)((StackLayout)cell.View).Children[1]).IsToggled = true;
             Assert.Same(cell, sender);
             Assert.True(cell.IsToggled);
+
+            cell.Style = new Style(typeof(CYNEROSwitchCell)) { Setters = { new Setter { Property = CYNEROSwitchCell.LabelProperty, Value = "styled" } } };
+            cell.Style = null;
+            Assert.Equal("styled", cell.Label);
         }
 
         [Fact]
         public void TextCellColourSetsDetailVisibleAndStyleSettersLandOnTheCell()
         {
-            var cell = new CYNEROTextCell { DetailVisible = true };
+            var cell = new CYNEROTextCell();
             cell.DetailTextColor = Color.Red;
-            Assert.False(cell.DetailVisible);
+            Assert.True(cell.DetailVisible);
 
             cell.Style = new Style(typeof(CYNEROTextCell)) { Setters = { new Setter { Property = CYNEROTextCell.TextProperty, Value = "styled" } } };
+            Assert.Equal("styled", cell.Text);
+            cell.Style = null;
             Assert.Equal("styled", cell.Text);
         }
 
@@ -140,6 +152,20 @@ namespace CalmeRo.Tests
                 Assert.Equal(new long[] { 1000000, 2000000, 3000000 }, ticks.GetRange(0, 3));
                 Assert.Equal(ticks.Count, timer.Millisecond);
             }
+
+            // A Stop and Start before the first call of a 200 ms timer leave one timer counting.
+            var restarted = new CYNERO.Programming.Timer { Tick = 2000000 };
+            var seen = new List<long>();
+            var first = new ManualResetEventSlim();
+            restarted.OnTick += (sender, nanosecond) => { lock (seen) seen.Add(nanosecond); first.Set(); };
+            restarted.Start();
+            restarted.Stop();
+            restarted.Start();
+            Assert.True(first.Wait(5000));
+            Thread.Sleep(100);
+            restarted.Stop();
+            lock (seen)
+                Assert.Equal(new long[] { 200000000 }, seen);
         }
 
         [Fact]
