@@ -14,7 +14,7 @@ namespace CYNERO.Math.BigFraction
 	public class BigReal
 	{
 		/// <summary>
-		/// Output formats. Currency marks the repeating forms: with Decimal it gives the repeating
+		/// Output formats. Repeating marks the repeating forms: with Decimal it gives the repeating
 		/// decimal, with Decimal and Exponent the repeating scientific notation, and with Exponent
 		/// alone the choice between the two. UpperCase writes E for the exponent.
 		/// </summary>
@@ -25,13 +25,13 @@ namespace CYNERO.Math.BigFraction
 			Number = 1,
 			Decimal = 2,
 			Exponent = 4,
-			Currency = 8,
+			Repeating = 8,
 			Fraction = 16,
 			MixedNumber = 32,
 			UpperCase = 64,
-			AutoRepeatNumber = Exponent | Currency,
-			RepeatingDecimal = Decimal | Currency,
-			RepeatingInExponent = Decimal | Exponent | Currency
+			AutoRepeatNumber = Exponent | Repeating,
+			RepeatingDecimal = Decimal | Repeating,
+			RepeatingInExponent = Decimal | Exponent | Repeating
 		}
 
 		public static BigReal Zero => BigRealStatic.Zero;

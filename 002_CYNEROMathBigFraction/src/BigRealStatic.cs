@@ -55,7 +55,7 @@ namespace CYNERO.Math.BigFraction
 			new FormatList(BigReal.Format.Exponent, "Scientific notation"),
 			new FormatList(BigReal.Format.Exponent | BigReal.Format.UpperCase, "Scientific notation, uppercase"),
 			new FormatList(BigReal.Format.AutoRepeatNumber, "Automatic repeating number"),
-			new FormatList(BigReal.Format.Exponent | BigReal.Format.Currency | BigReal.Format.UpperCase, "Automatic repeating number, uppercase"),
+			new FormatList(BigReal.Format.AutoRepeatNumber | BigReal.Format.UpperCase, "Automatic repeating number, uppercase"),
 			new FormatList(BigReal.Format.RepeatingDecimal, "Repeating decimal number"),
 			new FormatList(BigReal.Format.RepeatingInExponent, "Repeating scientific notation"),
 			new FormatList(BigReal.Format.RepeatingInExponent | BigReal.Format.UpperCase, "Repeating scientific notation, uppercase")

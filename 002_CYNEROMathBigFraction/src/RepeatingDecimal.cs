@@ -151,9 +151,8 @@ namespace CYNERO.Math.BigFraction
 
 		public static RepeatingDecimal ConvertFraction(BigReal real, RepeatingFormat format)
 		{
-			BigReal ignored;
 			// default option is returning repeating decimal only
-			return ConvertFraction(real, format, out ignored, ReturnConversion.ReturnRepeatingDecimal);
+			return ConvertFraction(real, format, out _, ReturnConversion.ReturnRepeatingDecimal);
 		}
 
 
@@ -166,7 +165,7 @@ namespace CYNERO.Math.BigFraction
 		{
 			big = null;
 
-			if ((byte)@return == (byte)ReturnConversion.ReturnNone)
+			if (@return == ReturnConversion.ReturnNone)
 				return null;
 
 			if (real.Type == BigType.Decimal)
@@ -185,7 +184,7 @@ namespace CYNERO.Math.BigFraction
 			{
 				// saving work precisions
 				if ((@return & ReturnConversion.ReturnBigReal) != 0)
-					big = real.Clone(BigType.Decimal, 32);
+					big = real.Clone(BigType.Decimal, BigRealConst.PRESET_WORK_PRECISION);
 
 				if ((@return & ReturnConversion.ReturnRepeatingDecimal) == 0)
 					return null;
@@ -222,40 +221,40 @@ namespace CYNERO.Math.BigFraction
 			// factorize out denominator into 2^a * 5^b * 10^t form.
 
 			BigInteger denom = big.B;
-			// acnt[0] counts factors of 10, acnt[1] factors of 5 and acnt[2] factors of 2 in the
-			// denominator; later acnt[1] is reused for the repeating length or the exponent.
-			int[] acnt = new int[3];
+			// counts[0] is the number of factors of 10, counts[1] of 5 and counts[2] of 2 in the
+			// denominator; later counts[1] is reused for the repeating length or the exponent.
+			int[] counts = new int[3];
 			while (denom % 10 == 0)
 			{
 				denom /= 10;
-				acnt[0] += 1;
+				counts[0] += 1;
 			}
 			while (denom % 5 == 0)
 			{
 				denom /= 5;
-				acnt[1]++;
+				counts[1]++;
 			}
 			while (denom % 2 == 0)
 			{
 				denom /= 2;
-				acnt[2]++;
+				counts[2]++;
 			}
 			// Balances the leftover 2s and 5s by scaling the numerator, turning each into another
 			// 10; for 3/8 the denominator 2^3 becomes 10^3 and the numerator 375.
-			while (acnt[1] != acnt[2])
+			while (counts[1] != counts[2])
 			{
 				// multiply 2 or 5 until 2^a = 5^a (where a >= 0)
-				if (acnt[1] > acnt[2])
+				if (counts[1] > counts[2])
 				{
 					big.A *= 2;
-					acnt[1]--;
-					acnt[0] += 1;
+					counts[1]--;
+					counts[0] += 1;
 				}
 				else
 				{
 					big.A *= 5;
-					acnt[2]--;
-					acnt[0] += 1;
+					counts[2]--;
+					counts[0] += 1;
 				}
 			}
 
@@ -270,10 +269,10 @@ namespace CYNERO.Math.BigFraction
 				while (big.A % 10 == 0)
 				{
 					big.A /= 10;
-					acnt[0]--;
+					counts[0]--;
 				}
 
-				acnt[1] = big.ExponentA - acnt[0]; // exponent for BigReal part
+				counts[1] = big.ExponentA - counts[0]; // exponent for BigReal part
 
 				// Shrink work precision to ExponentA, if the precision is bigger.
 				if (big.WorkingPrecision < big.ExponentA && (format & RepeatingFormat.KEEP_WORK_PREC) == RepeatingFormat.REPEAT_NONE)
@@ -283,14 +282,14 @@ namespace CYNERO.Math.BigFraction
 				{
 					// A negative count means trailing zeros were stripped beyond the decimal
 					// point, so the numerator must be multiplied back up instead.
-					if (acnt[0] > 0)  // if number of precision is greater than 0, divide them separately
+					if (counts[0] > 0)  // if number of precision is greater than 0, divide them separately
 					{
-						rep.Numerics = BigInteger.DivRem(big.A, BigReal.Pow10(acnt[0]), out denom);
+						rep.Numerics = BigInteger.DivRem(big.A, BigReal.Pow10(counts[0]), out denom);
 						rep.LeadingDecimal = denom;
-						rep.LeadingDecimalLength = acnt[0];
+						rep.LeadingDecimalLength = counts[0];
 					}
 					else
-						rep.Numerics = big.A * BigReal.Pow10(-acnt[0]);
+						rep.Numerics = big.A * BigReal.Pow10(-counts[0]);
 				}
 			}
 			else
@@ -302,22 +301,22 @@ namespace CYNERO.Math.BigFraction
 				if ((format & RepeatingFormat.REPEAT_YES) != 0)
 				{
 					big.B = denom;  // additional terms
-					rep.Numerics = BigInteger.DivRem(big.A, big.B * BigReal.Pow10(acnt[0]), out denom);
-					rep.LeadingDecimalLength = acnt[0];  // exisitng termis times fmod
+					rep.Numerics = BigInteger.DivRem(big.A, big.B * BigReal.Pow10(counts[0]), out denom);
+					rep.LeadingDecimalLength = counts[0];  // exisitng termis times fmod
 
 					// Now we have to find the periphery of the repeating part of the decimal.
 					// Start with start from long leading decimal term, find the reminder is 0,
 					// and increase 9 until the mod is 0.
 					// The reason it starts from number exponent power minus 1 is because it will increase create zero ending decimal
 					// if it is not multiple of 9.
-					acnt[1] = BigReal.Exponent(big.B) + 1; // new leading decimal length.
+					counts[1] = BigReal.Exponent(big.B) + 1; // new leading decimal length.
 					// Searches for the smallest run of nines divisible by the remaining
 					// denominator; its length is the period, e.g. 7 divides 999999, so 1/7 repeats
 					// every six digits.
-					big.A = BigReal.Pow10(acnt[1]) - BigInteger.One;
+					big.A = BigReal.Pow10(counts[1]) - BigInteger.One;
 					while (big.A % big.B != BigInteger.Zero)
 					{
-						acnt[1]++;
+						counts[1]++;
 						big.A = big.A * 10 + 9;
 					}
 
@@ -326,12 +325,12 @@ namespace CYNERO.Math.BigFraction
 					rep.LeadingDecimal = BigInteger.DivRem(big.B, big.A, out denom);
 
 					rep.Repeating = denom;
-					rep.RepeatingLength = acnt[1];
+					rep.RepeatingLength = counts[1];
 
 					if ((@return & ReturnConversion.ReturnBigReal) != 0)
 					{
 						// calculate
-						big.B = (BigInteger)BigReal.Exponent(rep.Numerics);
+						big.B = BigReal.Exponent(rep.Numerics);
 						// Builds the BigReal from as many digits as the working precision holds;
 						// the repeating part is rounded into the last digits only when room
 						// remains.
@@ -347,7 +346,7 @@ namespace CYNERO.Math.BigFraction
 								BigReal.DivRound(denom * rep.Repeating, big.A, big.RoundingMode);
 						}
 						// exponent for BigReal part: the digits of A less those after the point
-						acnt[1] = big.ExponentA - (big.WorkingPrecision < (int)big.B ? 0 : big.WorkingPrecision < (int)(big.B + rep.LeadingDecimalLength) ? rep.LeadingDecimalLength : big.WorkingPrecision - (int)big.B);
+						counts[1] = big.ExponentA - (big.WorkingPrecision < (int)big.B ? 0 : big.WorkingPrecision < (int)(big.B + rep.LeadingDecimalLength) ? rep.LeadingDecimalLength : big.WorkingPrecision - (int)big.B);
 					}
 				}
 				else
@@ -356,26 +355,26 @@ namespace CYNERO.Math.BigFraction
 					// Didn't choose to show repeating terms
 					// multiply BigReal.Pow10(BigReal.WorkingPrecision) and divide it by the denominator.
 					// I could do it with BigReal.Divide, but since it calls BigReal.Reduce, so it doesn't worth it.
-					if (acnt[0] < big.WorkingPrecision)
+					if (counts[0] < big.WorkingPrecision)
 					{
-						big.A *= BigReal.Pow10(big.WorkingPrecision - acnt[0]);
-						acnt[0] = big.WorkingPrecision;
+						big.A *= BigReal.Pow10(big.WorkingPrecision - counts[0]);
+						counts[0] = big.WorkingPrecision;
 					}
 					big.A = BigReal.DivRound(big.A, denom, big.RoundingMode);
 
-					acnt[1] = big.ExponentA - acnt[0]; // exponent for BigReal part
+					counts[1] = big.ExponentA - counts[0]; // exponent for BigReal part
 					if ((@return & ReturnConversion.ReturnRepeatingDecimal) != 0)
 					{
-						rep.Numerics = BigInteger.DivRem(big.A, BigReal.Pow10(acnt[0]), out denom);
-						rep.LeadingDecimal = denom == 0 ? 0 : denom;
-						rep.LeadingDecimalLength = denom == 0 ? 0 : acnt[0];
+						rep.Numerics = BigInteger.DivRem(big.A, BigReal.Pow10(counts[0]), out denom);
+						rep.LeadingDecimal = denom;
+						rep.LeadingDecimalLength = denom == 0 ? 0 : counts[0];
 					}
 				}
 			}
 
 			if ((@return & ReturnConversion.ReturnBigReal) != 0)
 			{
-				big.B = acnt[1];
+				big.B = counts[1];
 				if (!rep.Positive)
 					big.A = -big.A;
 				big.Type = BigType.Decimal;
@@ -444,7 +443,7 @@ namespace CYNERO.Math.BigFraction
 			RepeatingDecimal rep = new RepeatingDecimal
 			{
 				Numerics = numerics.Length == 0 ? BigInteger.Zero :
-					numerics == BigReal.NumberFormatInfo(provider).NegativeSign ? BigInteger.Zero : BigInteger.Abs(BigInteger.Parse(numerics as string, styles, provider)),
+					numerics == BigReal.NumberFormatInfo(provider).NegativeSign ? BigInteger.Zero : BigInteger.Abs(BigInteger.Parse(numerics, styles, provider)),
 
 				LeadingDecimal = leadingDecimal.Length == 0 ? BigInteger.Zero : BigInteger.Parse(leadingDecimal, styles, provider),
 				LeadingDecimalLength = leadingDecimal.Length,

@@ -47,7 +47,7 @@ namespace CalmeRo.Tests
         [InlineData("-1/6", BigReal.Format.RepeatingDecimal, "-0.1[6]")]
         [InlineData("-1/6", BigReal.Format.RepeatingInExponent, "-1.[6]e-1")]
         [InlineData("1/7", BigReal.Format.AutoRepeatNumber, "1.[428571]e-1")]
-        [InlineData("1/7", BigReal.Format.Exponent | BigReal.Format.Currency | BigReal.Format.UpperCase, "1.[428571]E-1")]
+        [InlineData("1/7", BigReal.Format.AutoRepeatNumber | BigReal.Format.UpperCase, "1.[428571]E-1")]
         [InlineData("22/7", BigReal.Format.AutoRepeatNumber, "3.[142857]")]
         [InlineData("9/6", BigReal.Format.Fraction, "3/2")]
         [InlineData("-22/7", BigReal.Format.MixedNumber, "-3 1/7")]
@@ -72,7 +72,7 @@ namespace CalmeRo.Tests
                     var back = Read(printed);
                     Assert.Equal(printed, back.ToString(format.Format));
                     // The fraction and repeating forms are exact.
-                    if ((format.Format & (BigReal.Format.Currency | BigReal.Format.Fraction | BigReal.Format.MixedNumber)) != 0)
+                    if ((format.Format & (BigReal.Format.Repeating | BigReal.Format.Fraction | BigReal.Format.MixedNumber)) != 0)
                         Assert.Equal(Read(value).ToString(BigReal.Format.Fraction), back.ToString(BigReal.Format.Fraction));
                 }
         }
