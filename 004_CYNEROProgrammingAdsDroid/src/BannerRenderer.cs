@@ -64,19 +64,18 @@ namespace CYNERO.Programming.Ads.Droid
             }
         }
         /// <summary>
-        /// Unlisted values, including 5, fall back to SmartBanner; codes are not in size order,
-        /// since 4 is Leaderboard and 2 MediumRectangle.
+        /// Unlisted values, including AdmobAndroidSmart, fall back to SmartBanner.
         /// </summary>
         public static AdSize ToAndroidAdsSize(byte size)
         {
             switch (size)
             {
-                case 0: return AdSize.Banner;
-                case 1: return AdSize.LargeBanner;
-                case 4: return AdSize.Leaderboard;
-                case 2: return AdSize.MediumRectangle;
-                case 3: return AdSize.FullBanner;
-                case 5:
+                case BannerSize.AdmobStandard: return AdSize.Banner;
+                case BannerSize.AdmobLarge: return AdSize.LargeBanner;
+                case BannerSize.AdmobLeaderboard: return AdSize.Leaderboard;
+                case BannerSize.AdmobMediumRectangle: return AdSize.MediumRectangle;
+                case BannerSize.AdmobFullSize: return AdSize.FullBanner;
+                case BannerSize.AdmobAndroidSmart:
                 default: return AdSize.SmartBanner;
             }
         }

@@ -62,20 +62,20 @@ namespace CYNERO.Programming.Ads
             return WinAutoSize;
         }
 
-        public static readonly UWPAdsSize WinPhone320x50 = new UWPAdsSize((ushort)320, (ushort)50); // Standard
-        public static readonly UWPAdsSize WinPhone300x150 = new UWPAdsSize((ushort)300, (ushort)150);
-        public static readonly UWPAdsSize WinPhone640x100 = new UWPAdsSize((ushort)640, (ushort)100);
-        public static readonly UWPAdsSize WinPhone480x80 = new UWPAdsSize((ushort)480, (ushort)80);
+        public static readonly UWPAdsSize WinPhone320x50 = new UWPAdsSize(320, 50); // Standard
+        public static readonly UWPAdsSize WinPhone300x150 = new UWPAdsSize(300, 150);
+        public static readonly UWPAdsSize WinPhone640x100 = new UWPAdsSize(640, 100);
+        public static readonly UWPAdsSize WinPhone480x80 = new UWPAdsSize(480, 80);
         /// <summary>
         /// Built with the parameterless constructor, this marks auto size. Code that tests for it
         /// compares against this field.
         /// </summary>
         public static readonly UWPAdsSize WinPhoneAutoSize = new UWPAdsSize();
 
-        public static readonly UWPAdsSize Win300x250 = new UWPAdsSize((ushort)300, (ushort)250); // Standard
-        public static readonly UWPAdsSize Win728x90 = new UWPAdsSize((ushort)728, (ushort)90);
-        public static readonly UWPAdsSize Win300x600 = new UWPAdsSize((ushort)300, (ushort)600);
-        public static readonly UWPAdsSize Win160x600 = new UWPAdsSize((ushort)160, (ushort)600);
+        public static readonly UWPAdsSize Win300x250 = new UWPAdsSize(300, 250); // Standard
+        public static readonly UWPAdsSize Win728x90 = new UWPAdsSize(728, 90);
+        public static readonly UWPAdsSize Win300x600 = new UWPAdsSize(300, 600);
+        public static readonly UWPAdsSize Win160x600 = new UWPAdsSize(160, 600);
         public static readonly UWPAdsSize WinAutoSize = new UWPAdsSize();
 
         #endregion
