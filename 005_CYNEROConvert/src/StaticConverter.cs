@@ -150,7 +150,7 @@ namespace CYNERO.Convert
 			else if (unit == Units.Unit.lb_USgal)
 				return new BigReal(3785411784, 1000000) / lb;
 			else if ((unit & Units.Unit.Derivative) == Units.Unit.percent)
-				return (BigReal)100;
+				return 100;
 			else if ((unit & Units.Unit.Derivative) == Units.Unit.ppm)
 				return (BigReal)1e+6;
 			else if ((unit & Units.Unit.Derivative) == Units.Unit.ppb)
@@ -158,7 +158,7 @@ namespace CYNERO.Convert
 			else if ((unit & Units.Unit.Derivative) == Units.Unit.ppt)
 				return (BigReal)1e+12;
 			else
-				return (BigReal)1;
+				return 1;
 		}
 		#endregion
 

@@ -46,7 +46,7 @@ namespace CYNERO.Convert
 			MeqL = 42 | WW,
 			gL = 42,
 
-			gdL = 2 | 8,
+			gdL = WV | percent,
 
 			Fundamental = WW | WV | VV,
 			/// <summary>
@@ -80,48 +80,47 @@ namespace CYNERO.Convert
 			else if (unit == Unit.lb_USgal)
 				return new string[] { "lb/gal (US)", "pound/gallon (US), pound of solute per United State liquid gallon of solution" };
 
-			// Builds the name in two parts: a scale prefix, then the fundamental kind. S is the
-			// abbreviation and sb the description.
-			StringBuilder sb = new StringBuilder(), S = new StringBuilder();
+			// Builds the name in two parts: a scale prefix, then the fundamental kind.
+			StringBuilder detail = new StringBuilder(), abbreviation = new StringBuilder();
 			if ((unit & ~Unit.Fundamental) == Unit.percent)
 			{
-				sb.Append("percent of ");
-				S.Append("%");
+				detail.Append("percent of ");
+				abbreviation.Append("%");
 			}
 			else if ((unit & ~Unit.Fundamental) == Unit.ppm)
 			{
-				sb.Append("part per million of ");
-				S.Append("ppm of ");
+				detail.Append("part per million of ");
+				abbreviation.Append("ppm of ");
 			}
 			else if ((unit & ~Unit.Fundamental) == Unit.ppb)
 			{
-				sb.Append("part per billion of ");
-				S.Append("ppb of ");
+				detail.Append("part per billion of ");
+				abbreviation.Append("ppb of ");
 			}
 			else if ((unit & ~Unit.Fundamental) == Unit.ppt)
 			{
-				sb.Append("part per trillion of ");
-				S.Append("ppt of ");
+				detail.Append("part per trillion of ");
+				abbreviation.Append("ppt of ");
 			}
 
 			// WW is tested first, so a combined kind such as Molar's bits is named as w/w.
 			if ((unit & Unit.WW) != 0)
 			{
-				sb.Append("weight by weight (grams of solute per grams of solution)");
-				S.Append("W/W");
+				detail.Append("weight by weight (grams of solute per grams of solution)");
+				abbreviation.Append("W/W");
 			}
 			else if ((unit & Unit.WV) != 0)
 			{
-				sb.Append("weight by volume (grams of solute per cubic centimeter (milliliter) of solution)");
-				S.Append("g/cm³");
+				detail.Append("weight by volume (grams of solute per cubic centimeter (milliliter) of solution)");
+				abbreviation.Append("g/cm³");
 			}
 			else if ((unit & Unit.VV) != 0)
 			{
-				sb.Append("volume by volume (cubic centimeter (milliliter) of solute per cubic centimeter of solution)");
-				S.Append("V/V");
+				detail.Append("volume by volume (cubic centimeter (milliliter) of solute per cubic centimeter of solution)");
+				abbreviation.Append("V/V");
 			}
 
-			return new string[] { S.ToString(), sb.ToString() };
+			return new string[] { abbreviation.ToString(), detail.ToString() };
 		}
 
 		public string ABBR { get; set; }

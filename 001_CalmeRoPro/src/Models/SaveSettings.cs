@@ -68,7 +68,7 @@ namespace CalmeRo.Pro.Models
             if (EqualityComparer<int>.Default.Equals(value, Get(name, defaultValue, true)))
                 return;
 
-            if (value.Equals((object)false))
+            if (value.Equals(false))
                 Remove(name);
             else
                 App.AddOrUpdateValue(name, value, null);
