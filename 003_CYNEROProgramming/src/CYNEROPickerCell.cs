@@ -97,7 +97,7 @@ namespace CYNERO.Programming
 				// since the picker's clear writes -1 back through the two-way binding.
 				int index = SelectedIndex;
 				picker.Items.Clear ();
-				foreach (string ii in value) picker.Items.Add (ii);
+				foreach (string item in value) picker.Items.Add (item);
 				// Keeps the index while it still fits the new list and otherwise resets it to 0.
 				// With 3 items, 1 stays 1, 5 becomes 0, and -1 stays -1.
 				SelectedIndex = picker.SelectedIndex = picker.Items.Count > index ? index : default (int);
